@@ -310,6 +310,7 @@ public class HomeChildren : MonoBehaviour
         buttonParent.SetActive(false);
         buttonOma.SetActive(false);
         buttonApps.SetActive(false);
+        ADControl.getInstance().IconShowCallBack += onIconShow;
 
         //小游戏侦听器
         ADControl.getInstance().MiniGameCallBack += onMiniGame;

@@ -96,6 +96,7 @@ public class PanelControl : MonoBehaviour {
 
 						if (Input.GetMouseButtonUp (0)) {	
 								isCheck = false;	
+								Messenger.Broadcast<bool, float> ("gearMove", false, 0f);
 				
 								if (touchIner != null) {
 					
@@ -144,6 +145,7 @@ public class PanelControl : MonoBehaviour {
 								Vector2 v1 = (vInput - new Vector2 (-0.237f, -0.481f));
 								Vector2 v2 = (vInputLast - new Vector2 (-0.237f, -0.481f)); 
 								float Rad = Mathf.Acos (Vector2.Dot (v1, v2) / (v1.magnitude * v2.magnitude));
+								Messenger.Broadcast<bool, float> ("gearMove", true, Rad);
 
 								Vector2 vChange = new Vector2 ((targetR.transform.localPosition.x) - centerPoint.x,
 					                           (targetR.transform.localPosition.y) - centerPoint.y);
