@@ -11,6 +11,7 @@ public sealed class Game : IDisposable
 	public readonly string Data = Path.Combine(Path.GetTempPath(), "gears-" + Guid.NewGuid().ToString("N"));
 	public readonly string BootLog;
 	public readonly Sprite BootSprite;
+	public readonly string BootPrefs;
 
 	public Game()
 	{
@@ -20,7 +21,10 @@ public sealed class Game : IDisposable
 		Program.Start(Data);
 		BootLog = Take();
 		BootSprite = Exchange.SaveSprite;
+		BootPrefs = File.ReadAllText(Path.Combine(Data, "prefs.txt"));
 	}
+
+	public static string Log { get { return log.ToString(); } }
 
 	public static string Take()
 	{
@@ -49,8 +53,9 @@ public abstract class Play
 
 	protected static string Do(params string[] commands)
 	{
+		int from = Game.Log.Length;
 		foreach (string c in commands) Program.Run(c);
-		return Game.Take();
+		return Game.Log.Substring(from);
 	}
 
 	protected static GameObject Obj(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
