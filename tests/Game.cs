@@ -60,7 +60,7 @@ public abstract class Play
 
 	protected static GameObject Obj(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
 	protected static T One<T>() where T : class { return Engine.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null); }
-	protected static string Screen(float x, float y) { return FormattableString.Invariant($"{x * 100 + 640} {y * 100 + 360}"); }
+	protected static string ScreenAt(float x, float y) { return FormattableString.Invariant($"{x * 100 + 640} {y * 100 + 360}"); }
 
 	protected static void ToHome()
 	{

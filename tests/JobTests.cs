@@ -28,7 +28,7 @@ public class JobTests : Play
 		for (int k = 0; k <= 6; k++)
 		{
 			float a = start + k * 15 * Mathf.Deg2Rad;
-			points.Add(Screen(radius * Mathf.Cos(a), radius * Mathf.Sin(a)));
+			points.Add(ScreenAt(radius * Mathf.Cos(a), radius * Mathf.Sin(a)));
 		}
 		return "drag " + string.Join(" ", points);
 	}
