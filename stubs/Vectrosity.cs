@@ -15,8 +15,6 @@ namespace Vectrosity
 		public Vector3[] points3;
 		public Color[] colors;
 		public GameObject vectorObject;
-		public Material material;
-		public float lineWidth;
 		public int sortingOrder;
 		public bool smoothColor;
 		public int minDrawIndex;
@@ -26,8 +24,6 @@ namespace Vectrosity
 		public VectorLine(string name, Vector3[] points, Material material, float width, LineType lineType, Joins joins)
 		{
 			points3 = points;
-			this.material = material;
-			lineWidth = width;
 			colors = new Color[Math.Max(points.Length - 1, 0)];
 			vectorObject = new GameObject(name);
 		}
@@ -54,9 +50,7 @@ namespace Vectrosity
 			GameObject go = new GameObject("VectorCam");
 			go.transform.position = camera.transform.position;
 			vectorCamera = go.AddComponent<Camera>();
-			vectorCamera.orthographic = useOrthographicCamera;
 			vectorCamera.orthographicSize = camera.orthographicSize;
-			vectorCamera.clearFlags = clearFlags;
 			return vectorCamera;
 		}
 

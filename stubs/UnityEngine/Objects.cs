@@ -41,7 +41,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -50,7 +49,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool inScene { get { return !destroyed && !prefab; } }
 
@@ -136,7 +134,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform Find(string childName) { return children.FirstOrDefault(c => !c.destroyed && c.name == childName); }
 
 		internal float worldAngle { get { return localEulerAngles.z + (parentTransform is null ? 0 : parentTransform.worldAngle); } }

@@ -12,11 +12,9 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float depth;
 		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
 		public RenderTexture targetTexture;
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>

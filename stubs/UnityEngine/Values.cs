@@ -81,11 +81,11 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 
-	public enum KeyCode { None, A, Escape }
+	public enum KeyCode { A, Escape }
 	public enum RuntimePlatform { Android, LinuxPlayer }
 	public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English }
 	public enum TextureFormat { RGB24 }
-	public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
+	public enum CameraClearFlags { Depth }
 
 	public class WaitForSeconds
 	{
