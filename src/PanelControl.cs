@@ -308,9 +308,9 @@ public class PanelControl : MonoBehaviour {
 						VectorLineList.Add (pathLine);
 						pathLine.vectorObject.transform.parent=panel_line.transform;
 						
-						lineCount++;
-						
 						pathLine.vectorObject.name = "vector" + lineCount.ToString ();
+						
+						lineCount++;
 					} else {
 						
 						pathLine.maxDrawIndex = pathIndex - 1;

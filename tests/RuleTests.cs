@@ -64,6 +64,7 @@ public class RuleTests : Play
 		Assert.Equal(499, full.maxDrawIndex);
 		Assert.Equal(full.points3[499], panel.pathLine.points3[0]);
 		Assert.Equal(1, panel.pathIndex);
+		Assert.Equal("vector2", panel.pathLine.vectorObject.name);
 		Assert.Same(panel.panel_line.transform, panel.pathLine.vectorObject.transform.parent);
 		Assert.Contains(panel.pathLine, panel.VectorLineList);
 	}
