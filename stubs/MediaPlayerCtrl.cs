@@ -10,7 +10,6 @@ public class MediaPlayerCtrl : MonoBehaviour
 	public Action OnReady;
 	public Action OnVideoFirstFrameReady;
 	public Action OnEnd;
-	public float volume = 1;
 	string file;
 	Action next;
 
@@ -36,7 +35,8 @@ public class MediaPlayerCtrl : MonoBehaviour
 		};
 	}
 
-	public void SetVolume(float value) { volume = value; }
+	/// <summary>There is no sound track to set.</summary>
+	public void SetVolume(float value) { }
 	public void UnLoad() { file = null; next = null; }
 
 	void Update()

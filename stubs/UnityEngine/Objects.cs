@@ -108,10 +108,8 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); return null; }
+		public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
 	}
-
-	public class Coroutine { }
 
 	/// <summary>Rotation is about z only and scale is per axis, through the parent chain.</summary>
 	public class Transform : Component
