@@ -41,7 +41,13 @@ public static class Program
 		switch (a[0])
 		{
 			case "tap":
-				Vector3 p = a.Length > 2 ? new Vector3(F(a[1]), F(a[2])) : ScreenPoint(a[1]);
+				GameObject target = a.Length > 2 ? null : Engine.Objects.FirstOrDefault(o => o.name == a[1] && o.activeInHierarchy);
+				if (a.Length == 2 && target == null)
+				{
+					Console.WriteLine("nothing named " + a[1] + " is on screen");
+					return true;
+				}
+				Vector3 p = target == null ? new Vector3(F(a[1]), F(a[2])) : ScreenPoint(target);
 				Engine.Press(p);
 				Engine.Frame();
 				Engine.Release(p);
@@ -88,9 +94,8 @@ public static class Program
 	}
 
 	/// <summary>The screen point of the named object's collider centre.</summary>
-	static Vector3 ScreenPoint(string name)
+	static Vector3 ScreenPoint(GameObject go)
 	{
-		GameObject go = Engine.Objects.First(o => o.name == name && o.activeInHierarchy);
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		return Camera.main.WorldToScreenPoint(go.transform.TransformPoint(box == null ? Vector3.zero : box.center));
 	}
