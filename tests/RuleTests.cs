@@ -323,7 +323,7 @@ public class RuleTests : Play
 		GameObject go = new GameObject("parts");
 		go.AddComponent<ParticleRenderer>();
 		go.AddComponent<SortOrder>().sortOrder = 7;
-		go.AddComponent<tk2dButton>().buttonDownSprite = new DirectoryInfo(game.Data).Parent.Name;
+		go.AddComponent<tk2dButton>();
 		GameObject ca = new GameObject("ca");
 		go.AddComponent<PanelSelectHard>().ca = ca;
 		bool heard = false;
