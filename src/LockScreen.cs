@@ -21,8 +21,8 @@ public class LockScreen{
 			locker.GetComponent<BoxCollider>().enabled=false;
 	}
 	public bool isLocking(){
-		// Needs the locker and its BoxCollider to exist.
-		if(locker.GetComponent<BoxCollider>().enabled==true)
+		// Without a locker the screen is never locked. The locker needs its BoxCollider.
+		if(locker!=null && locker.GetComponent<BoxCollider>().enabled==true)
 			return true;
 		return false;
 	}

@@ -144,7 +144,7 @@ public class PanelControl : MonoBehaviour {
 								// centerPoint.
 								Vector2 v1 = (vInput - new Vector2 (-0.237f, -0.481f));
 								Vector2 v2 = (vInputLast - new Vector2 (-0.237f, -0.481f)); 
-								float Rad = Mathf.Acos (Vector2.Dot (v1, v2) / (v1.magnitude * v2.magnitude));
+								float Rad = Mathf.Acos (Mathf.Clamp (Vector2.Dot (v1, v2) / (v1.magnitude * v2.magnitude), -1f, 1f));
 								Messenger.Broadcast<bool, float> ("gearMove", true, Rad);
 
 								Vector2 vChange = new Vector2 ((targetR.transform.localPosition.x) - centerPoint.x,
@@ -495,12 +495,12 @@ public class PanelControl : MonoBehaviour {
 	}
 	
 	void onButtonShare(){
-		LockScreen.getInstance().lockAll();
 		AudioManagerScript.getInstance().playOMAButton();
 		AudioManagerScript.getInstance().playCamera();
 		if (isPause) {
 				return;
 		}
+		LockScreen.getInstance().lockAll();
 		// Ring and side panels are hidden for the snapshot. screenShotToDisk restores them and
 		// releases the lock.
 		staticR.SetActive (false);
@@ -590,13 +590,14 @@ public class PanelControl : MonoBehaviour {
 
 		screenShot.Apply ();	
 		
-		string strTime = System.DateTime.Now.ToString ("yyyyMMddhhmmss"); 
+		string strTime = System.DateTime.Now.ToString ("yyyyMMddHHmmss"); 
 		byte[] bytes = screenShot.EncodeToPNG ();
 		string filename = dir + "/" + strTime + ".png";
 		
 		string filenameSend = filename;
 		Debug.Log (filename);
 		File.WriteAllBytes (filename, bytes);
+		Destroy (screenShot);
 		
 		// Restores the ring only if the user had not hidden it.
 		if (!isHide) {

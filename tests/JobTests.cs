@@ -271,6 +271,10 @@ public class JobTests : Play
 	{
 		PanelControl panel = ToDraw();
 		string[] before = Directory.GetFiles(game.Data, "2*.png");
+		Messenger.Broadcast<bool>("changPause", true);
+		Do("tap buttonShare");
+		Assert.False(LockScreen.getInstance().isLocking());
+		Messenger.Broadcast<bool>("changPause", false);
 		Do("tap buttonShare");
 		string shot = Directory.GetFiles(game.Data, "2*.png").Except(before).Single();
 		byte[] png = File.ReadAllBytes(shot);

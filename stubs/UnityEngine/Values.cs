@@ -67,6 +67,7 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
+		public static float Clamp(float f, float min, float max) { return Math.Clamp(f, min, max); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 	}
