@@ -126,14 +126,12 @@ public class AndroidUnityInteraction : MonoBehaviour {
 		
 	    byte[] data = bundle.bytes;
 		byte[] decryptedData = Decryption(data);
-		data = null;
 		LoadSoundAsset( decryptedData );
 	}
 
 	//已经解出的音效
 	private void LoadSoundAsset( byte[] decryptedData)
 	{
-		Dictionary<string, AudioClip> dict = new Dictionary<string, AudioClip>();
 		AssetBundle bundle = AssetBundle.LoadFromMemory( decryptedData );
 		
 		AudioManagerScript.getInstance().setEffectCommon(bundle);

@@ -20,7 +20,7 @@ public class CameraFlash : MonoBehaviour {
 		{
 			// Alpha goes 0.01 to 1.01 in 5 frames, then back down to -0.19 in 6 more.
 			flashTime += flashTimeAdd;
-			GetComponent<tk2dSprite>().color = new Color(1,1,1,flashTime / 1);
+			GetComponent<tk2dSprite>().color = new Color(1,1,1,flashTime);
 			if(flashTime >=1)
 				flashTimeAdd = -flashTimeAdd;
 			if(flashTime <= 0)

@@ -66,7 +66,7 @@ public class ItselfAudio : MonoBehaviour
 	//按钮随机声音
 	public void playOMAButton ()
 	{
-		AudioSource au = ( AudioSource)gameObject.AddComponent<AudioSource> ();
+		AudioSource au = gameObject.AddComponent<AudioSource> ();
 		au.clip = acOmaButton;
 		au.reverbZoneMix=0;
 		au.Play ();
@@ -75,7 +75,7 @@ public class ItselfAudio : MonoBehaviour
 	//查找按钮随机声音
 	public void playFindButton ()
 	{
-		AudioSource au = ( AudioSource)gameObject.AddComponent<AudioSource> ();
+		AudioSource au = gameObject.AddComponent<AudioSource> ();
 		au.clip = acFindButton;
 		au.reverbZoneMix=0;
 		au.Play ();
@@ -84,7 +84,7 @@ public class ItselfAudio : MonoBehaviour
 	//查找地图随机声音
 	public void playOMAMapButton ()
 	{
-		AudioSource au = ( AudioSource)gameObject.AddComponent<AudioSource> ();
+		AudioSource au = gameObject.AddComponent<AudioSource> ();
 		au.clip = acOmaMapButton;
 		au.reverbZoneMix=0;
 		au.Play ();

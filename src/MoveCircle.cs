@@ -341,9 +341,8 @@ public class MoveCircle : MonoBehaviour
     /// </summary>
     private void onChangePanelLeft(float r)
     {
-        int rr = (int)r;
         // r is truncated to an int to pick the sprite, so it must match a sprite name.
-        GetComponent<tk2dSprite>().SetSprite(rr.ToString());
+        GetComponent<tk2dSprite>().SetSprite(((int)r).ToString());
         init();
         Messenger.Broadcast<float,float,float>("changeR",r,R,deg);
         Messenger.Broadcast<GameObject>("changeDot", currentDot);

@@ -228,10 +228,8 @@ public class PanelControl : MonoBehaviour {
 		if (step >= 1) {
 
 			
-			int newIndex = 0;
-			
 			// Redraw starts two points back so the new segment joins the part already drawn.
-			newIndex = pathIndex - 2;
+			int newIndex = pathIndex - 2;
 			
 			
 			for (int index = 1; index <= step; index++) {
@@ -594,7 +592,6 @@ public class PanelControl : MonoBehaviour {
 		byte[] bytes = screenShot.EncodeToPNG ();
 		string filename = dir + "/" + strTime + ".png";
 		
-		string filenameSend = filename;
 		Debug.Log (filename);
 		File.WriteAllBytes (filename, bytes);
 		Destroy (screenShot);

@@ -70,7 +70,7 @@ public class panelLeft : MonoBehaviour {
 		
 		float originalYY = t.localPosition.y;
 
-		DG.Tweening.ShortcutExtensions.DOKill (t, false);
+		t.DOKill (false);
 		
 		t.DOScale(new Vector3(0.7f,0.7f,1),0.1f);
 		
@@ -82,11 +82,11 @@ public class panelLeft : MonoBehaviour {
 		// = 0.1 s before the new button grows.
 		float number = Mathf.Abs ( originalYY - t.localPosition.y)/space;
 		
-		DG.Tweening.ShortcutExtensions.DOKill (t, false);
+		t.DOKill (false);
 		
 		t.DOScale(new Vector3(1f,1f,1),0.1f).SetDelay(0.2f*(number-1)/number);
 
-		DG.Tweening.ShortcutExtensions.DOKill (select.transform, false);
+		select.transform.DOKill (false);
 		select.transform.DOLocalMoveY(source.transform.localPosition.y-0.31f,0.2f);
 
 		Messenger.Broadcast<float> ("changePanelLeft",currentR);
