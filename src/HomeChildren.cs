@@ -379,9 +379,9 @@ public class HomeChildren : MonoBehaviour
         {
             // The saved drawing is written as save.png under persistentDataPath before the exit
             // prompt, so it is kept even if the player quits.
-            byte[] bytes8 = Exchange.SaveSprite.texture.EncodeToPNG();
-            string filePath0 = Application.persistentDataPath + "/save.png";
-            File.WriteAllBytes(filePath0, bytes8);
+            byte[] bytes = Exchange.SaveSprite.texture.EncodeToPNG();
+            string filePath = Application.persistentDataPath + "/save.png";
+            File.WriteAllBytes(filePath, bytes);
         }
 
         ADControl.getInstance().IsCanShowRest = false;

@@ -182,7 +182,7 @@ public class MoveCircle : MonoBehaviour
             R = 1.571f;
             deg = -1.47f;
         }
-        float deg1 = 0f;
+        float angle = 0f;
         float r = 0f;
         // Each step grows the radius by 0.07 and turns 45 degrees; it stops at R minus a margin of
         // 0.5 for sizes 52 and up, 0.35 for size 32, 0.4 otherwise. For "40", R is 0.8, so r runs
@@ -205,15 +205,15 @@ public class MoveCircle : MonoBehaviour
                 if (r >= (R - 0.4f))
                     break;
             }
-            deg1 += 45f;
-            float  m2 = r * Mathf.Cos(deg1 * Mathf.PI / 180);
-            float  n2 = r * Mathf.Sin(deg1 * Mathf.PI / 180);
-            Vector2 RandomPos1 = new Vector3(m2, n2);
+            angle += 45f;
+            float  x = r * Mathf.Cos(angle * Mathf.PI / 180);
+            float  y = r * Mathf.Sin(angle * Mathf.PI / 180);
+            Vector2 pos = new Vector3(x, y);
             // A point within 0.15 of the previous dot is skipped, but i still advances, so dot
             // names can skip numbers.
             if (dotArray.Count >= 1)
             {
-                if (Vector3.Distance(RandomPos1, dotArray[dotArray.Count - 1].transform.localPosition) <= 0.15f)
+                if (Vector3.Distance(pos, dotArray[dotArray.Count - 1].transform.localPosition) <= 0.15f)
                 {
                     continue;
                 }
@@ -221,7 +221,7 @@ public class MoveCircle : MonoBehaviour
             go = GameObject.Instantiate(dotInstantiate) as GameObject;
             dotArray.Add(go);
             go.transform.parent = this.transform;
-            go.transform.localPosition = RandomPos1;
+            go.transform.localPosition = pos;
             // Names come from the loop index, "dot" plus i+1; saved data finds the pen hole by
             // this name, so the spiral math must stay the same in init() and getSave().
             go.name = "dot" + (i + 1).ToString();
@@ -249,45 +249,45 @@ public class MoveCircle : MonoBehaviour
         LockScreen.getInstance().lockAll();
         string spriteStr = GetComponent<tk2dSprite>().CurrentSprite.name;
         // The sprite name must parse as an integer, or int.Parse throws.
-        int statuIndex_Int = int.Parse(spriteStr);
+        int size = int.Parse(spriteStr);
         float endScale = 1f;
-        if (statuIndex_Int == 32)
+        if (size == 32)
         {
             endScale = 2f;
         }
-        else if (statuIndex_Int == 40)
+        else if (size == 40)
         {
             endScale = 1.9f;
         }
-        else if (statuIndex_Int == 48)
+        else if (size == 48)
         {
             endScale = 1.8f;
         }
-        else if (statuIndex_Int == 50)
+        else if (size == 50)
         {
             endScale = 1.7f;
         }
-        else if (statuIndex_Int == 52)
+        else if (size == 52)
         {
             endScale = 1.6f;
         }
-        else if (statuIndex_Int == 60)
+        else if (size == 60)
         {
             endScale = 1.6f;
         }
-        else if (statuIndex_Int == 64)
+        else if (size == 64)
         {
             endScale = 1.6f;
         }
-        else if (statuIndex_Int == 72)
+        else if (size == 72)
         {
             endScale = 1.5f;
         }
-        else if (statuIndex_Int == 75)
+        else if (size == 75)
         {
             endScale = 1.5f;
         }
-        else if (statuIndex_Int == 84)
+        else if (size == 84)
         {
             endScale = 1.4f;
         }
@@ -454,10 +454,10 @@ public class MoveCircle : MonoBehaviour
                 angle += 45f;
                 float x = r * Mathf.Cos(angle * Mathf.PI / 180);
                 float y = r * Mathf.Sin(angle * Mathf.PI / 180);
-                Vector2 RandomPos1 = new Vector3(x, y);
+                Vector2 pos = new Vector3(x, y);
                 if (dotArray.Count >= 1)
                 {
-                    if (Vector3.Distance(RandomPos1, dotArray[dotArray.Count - 1].transform.localPosition) <= 0.15f)
+                    if (Vector3.Distance(pos, dotArray[dotArray.Count - 1].transform.localPosition) <= 0.15f)
                     {
                         continue;
                     }
@@ -465,7 +465,7 @@ public class MoveCircle : MonoBehaviour
                 go = GameObject.Instantiate(dotInstantiate) as GameObject;
                 dotArray.Add(go);
                 go.transform.parent = this.transform;
-                go.transform.localPosition = RandomPos1;
+                go.transform.localPosition = pos;
                 go.name = "dot" + (i + 1).ToString();
                 go.GetComponent<BoxCollider>().enabled = false;
                 go.transform.Find("color").GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);

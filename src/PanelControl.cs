@@ -259,10 +259,10 @@ public class PanelControl : MonoBehaviour {
 				deg = (float)degM;
 				
 
-				float xxx = ((ROut - rIn) * Mathf.Cos (deg * Mathf.Deg2Rad) + centerPoint.x);
-			    float yyy = ((ROut - rIn) * Mathf.Sin (deg * Mathf.Deg2Rad) + centerPoint.y);
+				float x = ((ROut - rIn) * Mathf.Cos (deg * Mathf.Deg2Rad) + centerPoint.x);
+			    float y = ((ROut - rIn) * Mathf.Sin (deg * Mathf.Deg2Rad) + centerPoint.y);
 				
-			    targetR.transform.localPosition = new Vector3 (xxx, yyy, 1);
+			    targetR.transform.localPosition = new Vector3 (x, y, 1);
 				
 			
 				// The gear spins opposite to its travel, scaled by the ring/gear ratio. Truncated
@@ -378,14 +378,14 @@ public class PanelControl : MonoBehaviour {
 		stepRotationRatioM = 1.625M;
 
 		
-		float xx = centerPoint.x + (ROut-rIn);
-		float yy = centerPoint.y;		
+		float x = centerPoint.x + (ROut-rIn);
+		float y = centerPoint.y;		
 	
 		// Start pose: the gear touches the ring on the +x side at 0°, turned -3°.
 		stepRotationM =  -3;
 		degM = 0.0M;
 		
-		targetR.transform.localPosition = new Vector3(xx, yy, 1);
+		targetR.transform.localPosition = new Vector3(x, y, 1);
 		targetR.transform.localEulerAngles = new Vector3(0,0,(float)stepRotationM);
 		
 		// Lines render through a depth-only clear camera, so they sit over the background.
@@ -408,13 +408,13 @@ public class PanelControl : MonoBehaviour {
 		// num 40 gives 65/40 = 1.625.
 		stepRotationRatioM = (decimal)((105-num)/num);
 		
-		float xx = centerPoint.x + (ROut- rIn);
-		float yy = centerPoint.y;
+		float x = centerPoint.x + (ROut- rIn);
+		float y = centerPoint.y;
 		
 		stepRotationM = (decimal)initRotation;
 		degM = 0.0M;
 		
-		targetR.transform.localPosition = new Vector3(xx, yy, 1);
+		targetR.transform.localPosition = new Vector3(x, y, 1);
 		targetR.transform.localEulerAngles = new Vector3(0,0,initRotation);
 	}
 	
