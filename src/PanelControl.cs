@@ -211,19 +211,19 @@ public class PanelControl : MonoBehaviour {
 	
 	/// <summary>
 	/// Advances the gear by Rad radians in fixed increments of increaseDeg degrees and appends pen
-	/// positions to the current line. 57.29578 converts radians to degrees. For example, Rad 0.1 is
+	/// positions to the current line. For example, Rad 0.1 is
 	/// about 5.73°, which with increaseDeg 0.2 gives 28 steps.
 	/// </summary>
 	void runStep (float Rad)
 	{
-		if (Rad >= 0 && Rad * 57.29578F < increaseDeg) {
+		if (Rad >= 0 && Rad * Mathf.Rad2Deg < increaseDeg) {
 			return;
 		} 
-		if (Rad < 0 && Rad * 57.29578F > -increaseDeg) {
+		if (Rad < 0 && Rad * Mathf.Rad2Deg > -increaseDeg) {
 			return;
 		}
 		
-		int step = Mathf.Abs ((int)(Rad * 57.29578F / increaseDeg));
+		int step = Mathf.Abs ((int)(Rad * Mathf.Rad2Deg / increaseDeg));
 		
 		if (step >= 1) {
 
