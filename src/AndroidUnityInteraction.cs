@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic; 
 
 /// <summary>
 /// Startup chain, in order: load the saved picture, load the shared sound bundle, then open the

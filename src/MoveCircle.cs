@@ -208,7 +208,7 @@ public class MoveCircle : MonoBehaviour
             angle += 45f;
             float  x = r * Mathf.Cos(angle * Mathf.PI / 180);
             float  y = r * Mathf.Sin(angle * Mathf.PI / 180);
-            Vector2 pos = new Vector3(x, y);
+            Vector2 pos = new Vector2(x, y);
             // A point within 0.15 of the previous dot is skipped, but i still advances, so dot
             // names can skip numbers.
             if (dotArray.Count >= 1)
@@ -454,7 +454,7 @@ public class MoveCircle : MonoBehaviour
                 angle += 45f;
                 float x = r * Mathf.Cos(angle * Mathf.PI / 180);
                 float y = r * Mathf.Sin(angle * Mathf.PI / 180);
-                Vector2 pos = new Vector3(x, y);
+                Vector2 pos = new Vector2(x, y);
                 if (dotArray.Count >= 1)
                 {
                     if (Vector3.Distance(pos, dotArray[dotArray.Count - 1].transform.localPosition) <= 0.15f)
